@@ -97,13 +97,8 @@ namespace Braravel.Net
             // SendARP writes the hardware address bytes into macinfo, low byte first, and sets len
             // to the count written.
             Int32 res = SendARP(ldest, 0, ref macinfo, ref len);
-            // The hex text has no leading zeros; below it is reversed character by character and a
-            // "0" is appended to form the returned string.
-            string mac_src = Convert.ToString(macinfo, 16); //低位在前，作了调整如下
-            char[] array = mac_src.ToCharArray();
-            System.Array.Reverse(array);
-            string mac_dest = new string(array);
-            mac_dest = mac_dest + "0";
+            // The six bytes in wire order as twelve lower-case hex digits.
+            string mac_dest = Convert.ToHexString(BitConverter.GetBytes(macinfo), 0, 6).ToLower(); //低位在前
             return mac_dest;
         }
     }

@@ -1,0 +1,33 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+
+namespace Braravel.Net.Example
+{
+    /// <summary>
+    /// Prints this machine's name, address and MAC, then each HOST's addresses (with the MAC of each IPv4 one).
+    /// </summary>
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            Console.WriteLine(GetHostName.HostName());
+            Console.WriteLine(GetNetCardInfo.IPAdd(0));
+            Console.WriteLine(GetNetCardInfo.GetMacAddress(0));
+            foreach (string host in args)
+            {
+                foreach (string ip in GetNetCardInfo.GetRemoteIP(host))
+                {
+                    if (IPAddress.Parse(ip).AddressFamily == AddressFamily.InterNetwork)
+                    {
+                        Console.WriteLine(host + " " + ip + " " + GetNetCardInfo.GetRemoteMac(GetNetCardInfo.IPAdd(0), ip));
+                    }
+                    else
+                    {
+                        Console.WriteLine(host + " " + ip);
+                    }
+                }
+            }
+        }
+    }
+}
