@@ -12,7 +12,8 @@ namespace Braravel.Net.Example
         public static void Main(string[] args)
         {
             Console.WriteLine(GetHostName.HostName());
-            Console.WriteLine(GetNetCardInfo.IPAdd(0));
+            string localIP = GetNetCardInfo.IPAdd(0);
+            Console.WriteLine(localIP);
             Console.WriteLine(GetNetCardInfo.GetMacAddress(0));
             foreach (string host in args)
             {
@@ -20,7 +21,7 @@ namespace Braravel.Net.Example
                 {
                     if (IPAddress.Parse(ip).AddressFamily == AddressFamily.InterNetwork)
                     {
-                        Console.WriteLine(host + " " + ip + " " + GetNetCardInfo.GetRemoteMac(GetNetCardInfo.IPAdd(0), ip));
+                        Console.WriteLine(host + " " + ip + " " + GetNetCardInfo.GetRemoteMac(localIP, ip));
                     }
                     else
                     {
