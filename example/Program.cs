@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Net;
 using System.Net.Sockets;
 
@@ -21,7 +22,14 @@ namespace Braravel.Net.Example
                 {
                     if (IPAddress.Parse(ip).AddressFamily == AddressFamily.InterNetwork)
                     {
-                        Console.WriteLine(host + " " + ip + " " + GetNetCardInfo.GetRemoteMac(localIP, ip));
+                        try
+                        {
+                            Console.WriteLine(host + " " + ip + " " + GetNetCardInfo.GetRemoteMac(localIP, ip));
+                        }
+                        catch (Win32Exception e)
+                        {
+                            Console.WriteLine(host + " " + ip + " no ARP answer (error " + e.NativeErrorCode + ")");
+                        }
                     }
                     else
                     {

@@ -55,7 +55,7 @@ namespace Braravel.Net
                 batFile.Close();
             }
 
-            Process batProcess = new Process();
+            using Process batProcess = new Process();
             ProcessStartInfo startInfo = new ProcessStartInfo(@"C:\AddFirewallPorts.bat");
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;
@@ -86,7 +86,7 @@ namespace Braravel.Net
                 batFile.Close();
             }
 
-            Process batProcess = new Process();
+            using Process batProcess = new Process();
             ProcessStartInfo startInfo = new ProcessStartInfo(@"C:\RemoveFirewallPorts.bat");
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = true;

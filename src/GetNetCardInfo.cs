@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Management;
 using System.Net;
@@ -94,9 +95,14 @@ namespace Braravel.Net
             Int32 lhost = inet_addr(LocalIP);//本地HOSTip 
             Int64 macinfo = new Int64();
             Int32 len = 6;
-            // SendARP writes the hardware address bytes into macinfo, low byte first, and sets len
-            // to the count written.
-            Int32 res = SendARP(ldest, 0, ref macinfo, ref len);
+            // SendARP sends from the interface of LocalIP, writes the hardware address bytes into
+            // macinfo, low byte first, and sets len to the count written; a host that does not
+            // answer throws Win32Exception with SendARP's error code.
+            Int32 res = SendARP(ldest, lhost, ref macinfo, ref len);
+            if (res != 0)
+            {
+                throw new Win32Exception(res);
+            }
             // The six bytes in wire order as twelve lower-case hex digits.
             string mac_dest = Convert.ToHexString(BitConverter.GetBytes(macinfo), 0, 6).ToLower(); //低位在前
             return mac_dest;

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -45,6 +46,7 @@ namespace Braravel.Net.Tests
             try
             {
                 Assert.Equal("02005e100001", GetNetCardInfo.GetRemoteMac("198.51.100.1", "198.51.100.2"));
+                Assert.Throws<Win32Exception>(() => GetNetCardInfo.GetRemoteMac("198.51.100.1", "198.51.100.3"));
             }
             finally
             {
