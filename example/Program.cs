@@ -20,21 +20,19 @@ namespace Braravel.Net.Example
             {
                 foreach (string ip in GetNetCardInfo.GetRemoteIP(host))
                 {
+                    string line = host + " " + ip;
                     if (IPAddress.Parse(ip).AddressFamily == AddressFamily.InterNetwork)
                     {
                         try
                         {
-                            Console.WriteLine(host + " " + ip + " " + GetNetCardInfo.GetRemoteMac(localIP, ip));
+                            line += " " + GetNetCardInfo.GetRemoteMac(localIP, ip);
                         }
                         catch (Win32Exception e)
                         {
-                            Console.WriteLine(host + " " + ip + " no ARP answer (error " + e.NativeErrorCode + ")");
+                            line += " no ARP answer (error " + e.NativeErrorCode + ")";
                         }
                     }
-                    else
-                    {
-                        Console.WriteLine(host + " " + ip);
-                    }
+                    Console.WriteLine(line);
                 }
             }
         }
