@@ -35,14 +35,14 @@ namespace Braravel.Net
             firewallMgr.LocalPolicy.CurrentProfile.AuthorizedApplications.Remove(AppPath);
         }
 
-        public static void AddFirewallPorts(double PortNum, string PortProtocol, string PortName, string Statue, string PortRange)
+        public static void AddFirewallPorts(double PortNum, string PortProtocol, string PortName, string Mode, string PortRange)
         {
             StringBuilder strBatCon = new StringBuilder();
             strBatCon.AppendLine("@echo off");
             // Each string argument passes through CleanArg so it cannot add batch operators;
             // PortNum is a double appended as text, so 8080 becomes "8080" and a fraction would
             // appear in the command.
-            strBatCon.AppendLine("netsh firewall set portopening protocol = " + CleanArg(PortProtocol) + " port = " + PortNum + " name = " + CleanArg(PortName) + " mode = " + CleanArg(Statue) + " scope  = " + CleanArg(PortRange) + " profile = CURRENT");
+            strBatCon.AppendLine("netsh firewall set portopening protocol = " + CleanArg(PortProtocol) + " port = " + PortNum + " name = " + CleanArg(PortName) + " mode = " + CleanArg(Mode) + " scope  = " + CleanArg(PortRange) + " profile = CURRENT");
             strBatCon.Append(":END");
             // Each method writes its own fixed file in the drive root, runs it, then deletes it,
             // so the process needs write access there.
