@@ -75,7 +75,7 @@ namespace Braravel.Net
             StringBuilder strBatCon = new StringBuilder();
             strBatCon.AppendLine("@echo off");
             // Same order as adding: write the batch, run it hidden, wait, then delete it.
-            strBatCon.AppendLine("netsh firewall delete portopening protocol = " + CleanArg(PortProtocol) + " port = " + PortNum + "");
+            strBatCon.AppendLine("netsh firewall delete portopening protocol = " + CleanArg(PortProtocol) + " port = " + PortNum);
             strBatCon.Append(":END");
             Stream batFile = new FileStream(@"C:\RemoveFirewallPorts.bat", FileMode.OpenOrCreate);
             using (StreamWriter write = new StreamWriter(batFile))

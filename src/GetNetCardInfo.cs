@@ -33,8 +33,7 @@ namespace Braravel.Net
             IPHostEntry ipEntry = Dns.GetHostEntry(strHostName);    // 取得本机IP；     
             // Eth indexes the resolved address list, which can hold IPv6 as well as IPv4 entries;
             // an index past its end throws IndexOutOfRangeException.
-            string strIP = ipEntry.AddressList[Eth].ToString();
-            return strIP;
+            return ipEntry.AddressList[Eth].ToString();
         }
 
         /// <summary>
@@ -53,7 +52,7 @@ namespace Braravel.Net
 
                 // Only the first adapter with IPEnabled set is used; when none qualifies, the
                 // result stays "unknown".
-                if ((bool)mo["IPEnabled"] == true)
+                if ((bool)mo["IPEnabled"])
                 {
                     MACAddress = mo.Properties["MACAddress"].Value.ToString();
                     break;
@@ -104,8 +103,7 @@ namespace Braravel.Net
                 throw new Win32Exception(res);
             }
             // The six bytes in wire order as twelve lower-case hex digits.
-            string mac_dest = Convert.ToHexString(BitConverter.GetBytes(macinfo), 0, 6).ToLower(); //低位在前
-            return mac_dest;
+            return Convert.ToHexString(BitConverter.GetBytes(macinfo), 0, 6).ToLower(); //低位在前
         }
     }
 }
